@@ -1,0 +1,12 @@
+/*
+ * The access record repository: ABP's Guid-keyed repository with nothing added.
+ */
+using System;
+using Volo.Abp.Domain.Repositories;
+
+namespace Zalvotia.Ics.Face.Norvetix.Records
+{
+    public interface INorvetixRecordRepository : IRepository<NorvetixRecord, Guid>
+    {
+    }
+}
