@@ -24,7 +24,7 @@ namespace Volo.Abp.Domain.Repositories.EntityFrameworkCore
             _dbContextProvider = dbContextProvider;
         }
 
-        public Task<TDbContext> GetDbContextAsync()
+        protected Task<TDbContext> GetDbContextAsync()
         {
             return _dbContextProvider.GetDbContextAsync();
         }
