@@ -40,7 +40,7 @@ namespace Zalvotia.Ics.Face.Norvetix.LocalEventHandlers
                 devCust.CustName = eventData.Entity.CustName;
                 devCust.CustSex = eventData.Entity.CustSex;
                 devCust.CardNo = eventData.Entity.CardNo;
-                devCust.FaceId = (long)eventData.Entity.FaceId;
+                devCust.FaceId = eventData.Entity.FaceId;
 
                 // Raised on every event, even when none of the copied fields changed, so 3 becomes
                 // 4.
