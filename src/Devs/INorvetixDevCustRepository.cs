@@ -13,6 +13,6 @@ namespace Zalvotia.Ics.Face.Norvetix.Devs
     {
         Task<NorvetixDevCust> GetAsync(string devSn, long custId);
 
-        Task<List<NorvetixDevCust>> GetListByCustIdAsync(long CustId);
+        Task<List<NorvetixDevCust>> GetListByCustIdAsync(long custId);
     }
 }

@@ -31,12 +31,12 @@ namespace Zalvotia.Ics.Face.Norvetix.Devs
             && x.CustId == custId);
         }
 
-        public async Task<List<NorvetixDevCust>> GetListByCustIdAsync(long CustId)
+        public async Task<List<NorvetixDevCust>> GetListByCustIdAsync(long custId)
         {
             var query = await GetQueryableAsync();
 
             // Runs synchronously, and an unknown person gives an empty list, not null.
-            return query.Where(x => x.CustId == CustId)
+            return query.Where(x => x.CustId == custId)
                 .ToList();
         }
     }

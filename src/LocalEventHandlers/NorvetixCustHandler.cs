@@ -52,8 +52,8 @@ namespace Zalvotia.Ics.Face.Norvetix.LocalEventHandlers
 
             #region 处理【设备表】的CustVer字段(如果涉及)
             // Two rows on terminal A give A once, so each terminal is bumped only once per event.
-            var uidList = devCustList.GroupBy(x => x.DevSn).Select(item => item.Key).ToArray();
-            var devList = await _norvetixDevRepository.GetListAsync(uidList);
+            var devSns = devCustList.GroupBy(x => x.DevSn).Select(item => item.Key).ToArray();
+            var devList = await _norvetixDevRepository.GetListAsync(devSns);
 
             if (devList != null && devList.Count > 0)
             {
