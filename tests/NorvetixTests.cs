@@ -1,5 +1,5 @@
 /*
- * One test a job of the module, each through an ABP application started with the example's host
+ * Tests of the module, each through an ABP application started with the example's host
  * module on SQLite database files in a folder of the test's own, as a host starts it.
  */
 using System;
